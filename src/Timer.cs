@@ -31,8 +31,8 @@ public class Timer : MonoBehaviour {
 				return;
 			}
 
-			// Seconds are not zero-padded, so five seconds shows as 9:5.
-			TimerText.text = Minute.ToString () + ":" + Second.ToString ();
+			// Seconds always show two digits, so five seconds shows as 9:05.
+			TimerText.text = Minute.ToString () + ":" + Second.ToString ("00");
 			lastTick = Time.time;
 		}
 	}
