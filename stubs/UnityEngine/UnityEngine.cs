@@ -14,10 +14,7 @@ namespace UnityEngine
 
 		public static void Destroy (Object obj)
 		{
-			if (obj is GameObject gameObject)
-				GameObject.live.Remove (gameObject);
-			else if (obj is Component component)
-				component.gameObject.components.Remove (component);
+			GameObject.live.Remove (obj as GameObject);
 		}
 
 		public static T FindObjectOfType<T> () where T : Object
