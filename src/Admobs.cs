@@ -81,6 +81,9 @@ public class Admobs : MonoBehaviour
 		#endif
 		
 		//BannerView
+		if (bannerView != null) {
+			bannerView.Destroy ();
+		}
 		bannerView = new BannerView (adUnitId, AdSize.Banner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder ().Build ();
 		bannerView.LoadAd (request);

@@ -285,6 +285,7 @@ public class GameTests
 		WinGame ();
 		Frame (time + 0.1f);
 		Assert.Equal (12, Count ("Banner ad shown at Bottom"));
+		Assert.Equal (11, Count ("Banner ad removed from Bottom"));
 		Assert.Equal (3, Count ("Interstitial ad shown"));
 	}
 

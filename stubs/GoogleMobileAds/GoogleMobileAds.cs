@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads SDK's ad classes, not the ad service: only the members that Admobs calls.
-// LoadAd loads an ad at once, and showing one writes a line; a shown interstitial is used up.
+// LoadAd loads an ad at once, and showing one or destroying a shown banner writes a line; a shown interstitial is used up.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -43,6 +43,16 @@ namespace GoogleMobileAds.Api
                 shown = true;
                 Console.WriteLine("Banner ad shown at " + position);
             }
+        }
+
+        public void Destroy()
+        {
+            if (shown)
+            {
+                Console.WriteLine("Banner ad removed from " + position);
+            }
+            loaded = false;
+            shown = false;
         }
     }
 
