@@ -263,7 +263,7 @@ public class GameManager : MonoBehaviour
 		// Wrong answers split 50 points, and the correct one gets 50 more, so the shares total
 		// 100. For draws 20, 15 and 10 with B correct: A 20, B 65, C 10, D 5.
 		int totalValue = 50;
-		int val = UnityEngine.Random.Range (1, totalValue);
+		int val = UnityEngine.Random.Range (1, totalValue - 2);
 		if (CurrentQuestion.qcorrectValue == "1") {
 			// Bar top offset is -(200 - 2 × percent), so 100% gives 0.
 			imgTowerA.rectTransform.offsetMax = new Vector2 (imgTowerA.rectTransform.offsetMax.x, -(200 - (val * 2 + 100)));
@@ -274,7 +274,7 @@ public class GameManager : MonoBehaviour
 		}
 
 		totalValue -= val;
-		val = UnityEngine.Random.Range (1, totalValue);
+		val = UnityEngine.Random.Range (1, totalValue - 1);
 		if (CurrentQuestion.qcorrectValue == "2") {
 			imgTowerB.rectTransform.offsetMax = new Vector2 (imgTowerB.rectTransform.offsetMax.x, -(200 - (val * 2 + 100)));
 			PercentB.text = (50 + val).ToString () + "%";
