@@ -38,10 +38,10 @@ public class Admobs : MonoBehaviour
 		} else if (gameMgr.getCurrentLevel () % 4 != 0) {
 			isLoadedInterAD = false;
 		}
-		ShowIntertitial ();
+		ShowInterstitial ();
 	}
 
-	private void ShowIntertitial ()
+	private void ShowInterstitial ()
 	{
 		if (interstitial != null && interstitial.IsLoaded ()) {
 			interstitial.Show ();
