@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class ButtonFunctions : MonoBehaviour
 {
-	private GameManager gmr;
+	private GameManager gameMgr;
 
 	public Image img50_50, imgPhone, imgRate;
 
@@ -22,7 +22,7 @@ public class ButtonFunctions : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		gmr = GetComponent<GameManager> ();
+		gameMgr = GetComponent<GameManager> ();
 	}
 
 	public bool checkPressed ()
@@ -49,7 +49,7 @@ public class ButtonFunctions : MonoBehaviour
 		if (isPressed)
 			return;
 		// Answer keys "1" to "4" must match the correctValue strings in the question XML.
-		gmr.sendAnswer ("1");
+		gameMgr.sendAnswer ("1");
 		objAnsA.GetComponent<Animator> ().Play ("ButtonFlashEffect");
 		isPressed = true;
 	
@@ -59,7 +59,7 @@ public class ButtonFunctions : MonoBehaviour
 	{
 		if (isPressed)
 			return;
-		gmr.sendAnswer ("2");
+		gameMgr.sendAnswer ("2");
 		objAnsB.GetComponent<Animator> ().Play ("ButtonFlashEffect");
 		isPressed = true;
 	}
@@ -68,7 +68,7 @@ public class ButtonFunctions : MonoBehaviour
 	{	
 		if (isPressed)
 			return;
-		gmr.sendAnswer ("3");
+		gameMgr.sendAnswer ("3");
 		objAnsC.GetComponent<Animator> ().Play ("ButtonFlashEffect");
 		isPressed = true;
 	}
@@ -77,7 +77,7 @@ public class ButtonFunctions : MonoBehaviour
 	{
 		if (isPressed)
 			return;
-		gmr.sendAnswer ("4");
+		gameMgr.sendAnswer ("4");
 		objAnsD.GetComponent<Animator> ().Play ("ButtonFlashEffect");
 		isPressed = true;
 	}
@@ -90,7 +90,7 @@ public class ButtonFunctions : MonoBehaviour
 		// Grey tint shows the lifeline as used.
 		img50_50.color = new Color (0.6f, 0.6f, 0.6f);
 		is50_50Pressed = true;
-		gmr.Show50_50 ();
+		gameMgr.Show50_50 ();
 	}
 
 
@@ -102,7 +102,7 @@ public class ButtonFunctions : MonoBehaviour
 		}
 		imgPhone.color = new Color (0.6f, 0.6f, 0.6f);
 		isPhonePressed = true;
-		gmr.TogglePhonePanel ();
+		gameMgr.TogglePhonePanel ();
 	}
 
 	/// <summary>
@@ -110,7 +110,7 @@ public class ButtonFunctions : MonoBehaviour
 	/// </summary>
 	public void btPhoneOK ()
 	{
-		gmr.TogglePhonePanel ();
+		gameMgr.TogglePhonePanel ();
 	}
 
 	public void btRate ()
@@ -120,17 +120,17 @@ public class ButtonFunctions : MonoBehaviour
 		}
 		imgRate.color = new Color (0.6f, 0.6f, 0.6f);
 		isRatePressed = true;
-		gmr.ToggleRatePanel ();
+		gameMgr.ToggleRatePanel ();
 	}
 
 	public void btRateOk ()
 	{
-		gmr.ToggleRatePanel ();
+		gameMgr.ToggleRatePanel ();
 	}
 
 	public void btNextChallenge ()
 	{
-		gmr.LoadQuestion ();
+		gameMgr.LoadQuestion ();
 		GetComponent<Admobs> ().RequestBanner ();
 	}
 
