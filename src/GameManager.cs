@@ -142,21 +142,17 @@ public class GameManager : MonoBehaviour
 
 		xmldoc.LoadXml (XmlText.text);
 
-		XmlNodeList Questionlist = xmldoc.GetElementsByTagName ("question");
-
 		int i = 0;
 
-		foreach (XmlNode questionNode in Questionlist) {
+		foreach (XmlNode questionNode in xmldoc.GetElementsByTagName ("question")) {
 			// Questions beyond Size are ignored.
 			if (i >= Size)
 				break;
-			XmlNodeList NL = questionNode.ChildNodes;
-				
 			Question q = new Question ();
 				
 			// Child elements that are absent leave their field unset; unknown ones are only
 			// logged.
-			foreach (XmlNode node in NL) {
+			foreach (XmlNode node in questionNode.ChildNodes) {
 
 				switch (node.Name) {
 				case "questionID":
